@@ -45,7 +45,7 @@ public class GoogleAnalyticsManager : MonoBehaviour
         }
     }
 
-    public void TrackEvent(string _category, string _action, string _label, int _value){
+    public void TrackEvent(string _category, string _action, string _label = "", int _value = 0){
         ga.analytics.TrackEvent(_category, _label, _action, _value);
     }
 

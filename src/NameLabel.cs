@@ -89,6 +89,7 @@ public class NameLabel : MonoBehaviour {
 		// Explain初期化
 		_sceneManager = Utility.GetSceneManager();
 		_guiManager = Utility.GetGUIManager();
+		_explainManager = FindObjectOfType<ExplainManager>();
 
 		// The explain style and content exist only while explain is enabled. The ShowText path
 		// measures them, so it relies on this flag being set.
@@ -140,6 +141,11 @@ public class NameLabel : MonoBehaviour {
 			Vector2 guiPos = GetGUIPoint (_headTracker.currentCamera, this.transform.position + offset);
 			DrawTargetName (guiPos);
 		}
+
+		if (enableExplain)
+		{
+			DrawExplain ();
+		}
 	}
 
 	private static Vector2 ScreenToGUI(float x, float y)
@@ -157,7 +163,7 @@ public class NameLabel : MonoBehaviour {
 
 	private void DrawTargetName(Vector2 screenPos)
 	{
-		bool isDualView = _headTracker.cameraMode == MELVIZACameraMode.Dual;
+		bool isDualView = _headTracker.cameraMode == MELVIZAHeadTracker.CameraMode.eDUAL;
 		int styleIndex = isDualView ? 0 : 1;
 
 		// Dual view shifts the label further left (1.3 widths against 0.3) and uses the larger

@@ -166,6 +166,8 @@ public class SceneEvent1 : SceneBase
 	{
 		if (!_autoPlayerMode)
 		{
+			_guiRemainTime = new DTGUIRemainTime(true);
+			guiManager.AddRenderData(GUIManager.RenderPriority.EventRemainTime, _guiRemainTime.Draw);
 		}
 		else
 		{

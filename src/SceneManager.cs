@@ -12,6 +12,7 @@ public class SceneManager : MonoBehaviour
 		Title,
 		Event1,
 		Event2,
+		eExplain,
 	}
 	
 	public Texture2D blackTexture;

@@ -334,7 +334,7 @@ public class SceneTitle : SceneBase {
                 {
                     routineMain();
 
-                    if (_headTracker.cameraMode == StereoCamera.CameraMode.SingleCamera)
+                    if (_headTracker.cameraMode == MELVIZAHeadTracker.CameraMode.eSIMPLE)
                     {
                         Matrix4x4 prev = GUI.matrix;
                         // In single-camera mode the GUI is drawn at 2.5x scale, offset by -0.75 of
@@ -496,7 +496,7 @@ public class SceneTitle : SceneBase {
 
     private void drawMainItems()
     {
-        if (_headTracker.cameraMode == StereoCamera.CameraMode.SingleCamera)
+        if (_headTracker.cameraMode == MELVIZAHeadTracker.CameraMode.eSIMPLE)
         {
             //シングルカメラ仕様
             Matrix4x4 prev = GUI.matrix;
