@@ -239,4 +239,36 @@ public class RuleTests
 		Game.Do("walk 0 106", "wait 3");
 		Assert.InRange(Mathf.Repeat(arrow.eulerAngles.y + 1f, 360f), 0f, 2f);
 	}
+
+	[Fact]
+	public void GuiManagerDrawsByPriorityAndKeepsTheFirstOfTwoRegistrations()
+	{
+		Game.Start("WaypointDemo");
+		var gui = new GameObject("GUI").AddComponent<GUIManager>();
+		var order = new List<string>();
+		gui.AddRenderData(GUIManager.RenderPriority.EventText, () => order.Add("text"));
+		gui.AddRenderData(GUIManager.RenderPriority.TitleScene, () => order.Add("title"));
+		gui.AddRenderData(GUIManager.RenderPriority.EventText, () => order.Add("second"));
+		gui.AddRenderData((GUIManager.RenderPriority)101, () => { order.Add("label"); gui.RemoveRenderData(GUIManager.RenderPriority.EventText); });
+		gui.RenderGUI();
+		gui.RenderGUI();
+		Assert.Equal(new[] { "title", "label", "text", "title", "label" }, order);
+	}
+
+	[Fact]
+	public void DebugBuildsAskTheStagingServerWithBasicAuthentication()
+	{
+		Assert.Equal("https://vr.maker.example/nativeapp/android/series.csv", InfoDefine.InfoCsvURL);
+		Assert.Null(InfoDefine.AuthorizationHeader);
+		Debug.isDebugBuild = true;
+		try
+		{
+			Assert.StartsWith("https://staging.example/dinotown/csv/android/", InfoDefine.InfoCsvURL);
+			Assert.StartsWith("Basic ", (string)InfoDefine.AuthorizationHeader["Authorization"]);
+		}
+		finally
+		{
+			Debug.isDebugBuild = false;
+		}
+	}
 }

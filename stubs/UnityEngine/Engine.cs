@@ -285,8 +285,7 @@ namespace UnityEngine
 		static void Resume(Coroutine co)
 		{
 			if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); return; }
-			var www = co.routine.Current as WWW;
-			if (Time.time < co.resumeAt || (www != null && !www.isDone)) return;
+			if (Time.time < co.resumeAt) return;
 			Advance(co);
 		}
 

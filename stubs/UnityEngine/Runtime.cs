@@ -112,9 +112,8 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public string error { get; private set; }
-		public byte[] bytes { get; private set; }
+		byte[] bytes;
 		public string url { get; private set; }
-		public bool isDone { get { return true; } }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { return Texture2D.FromPng(Path.GetFileName(url), bytes ?? new byte[0]) ?? new Texture2D(8, 8) { name = "?" }; } }
 
@@ -168,7 +167,7 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, right;
 	}
 
 	public sealed class HideInInspector : Attribute { }
