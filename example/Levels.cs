@@ -59,11 +59,11 @@ public static class Levels
 		return node;
 	}
 
-	static GameObject Walker(string name, Vector3 position, string tag = "Untagged")
+	static GameObject Walker(string name, Vector3 position, string tag, bool dontBackTrack)
 	{
 		var walker = Obj(name, position, null, tag);
 		Anim(walker, Clip("idle", 1, WrapMode.Loop), Clip("walk", 1, WrapMode.Loop), Clip("run", 1, WrapMode.Loop));
-		Add<AI>(walker, a => { a.speed = 2f; a.doesActions = true; a.dontBackTrack = true; });
+		Add<AI>(walker, a => { a.speed = 2f; a.doesActions = true; a.dontBackTrack = dontBackTrack; });
 		return walker;
 	}
 
@@ -185,7 +185,7 @@ public static class Levels
 			b.normalModeNodesPrefab = Engine.Asset(() => Nodes("Nodes", 8, trafficLight));
 			b.autoPlayerModeNodesPrefab = Engine.Asset(() => Nodes("AutoNodes", 6, trafficLight));
 		});
-		Add<BoxCollider>(Walker("Walker", new Vector3(-41, 0, -1)), b => { b.center = new Vector3(0, 1, 0); b.size = new Vector3(1, 2, 1); });
+		Add<BoxCollider>(Walker("Walker", new Vector3(-40, 0, -6), "Untagged", false), b => { b.center = new Vector3(0, 1, 0); b.size = new Vector3(1, 2, 1); });
 		var walkerOrig = Obj("WalkerOrig", new Vector3(-31, 0, 9));
 		Anim(walkerOrig, Clip("idle", 1, WrapMode.Loop), Clip("walk", 1, WrapMode.Loop), Clip("run", 1, WrapMode.Loop));
 		Add<Rigidbody>(walkerOrig);
@@ -194,7 +194,7 @@ public static class Levels
 		Anim(crowd, Clip("weightshiftidle", 2, WrapMode.Loop), Clip("laugh", 2), Clip("rally", 3));
 		Add<CrowdMENS>(crowd);
 		Add<SpotlightBehavior>(Obj("Spotlight", new Vector3(-20, 10, 0)));
-		var fire = Obj("Fire", new Vector3(-36, 1.2f, 0));
+		var fire = Obj("Fire", new Vector3(-40, 1.2f, -3));
 		Add<BoxCollider>(fire, b => { b.isTrigger = true; b.size = new Vector3(2, 2, 2); });
 		Add<SimpleFire>(fire);
 		Add<HUDFPS>(Obj("HUDFPS", Vector3.zero));
@@ -293,8 +293,14 @@ public static class Levels
 	static void BuildWaypointDemo()
 	{
 		Add<BoxCollider>(Obj("Ground", Vector3.zero, null, "Ground"), b => b.size = new Vector3(40, 0.2f, 40));
-		foreach (var p in new[] { new Vector3(-4, 0, -4), new Vector3(4, 0, -4), new Vector3(4, 0, 4), new Vector3(-4, 0, 4) }) Node(null, p);
-		var prefab = Engine.Asset(() => Walker("AI", Vector3.zero, "Player"));
+		// Each node's Inspector slots hold both neighbours, so a walker that never backtracks finds a way on.
+		var nodes = Array.ConvertAll(new[] { new Vector3(-4, 0, -4), new Vector3(4, 0, -4), new Vector3(4, 0, 4), new Vector3(-4, 0, 4) }, p => Node(null, p));
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject next = nodes[(i + 1) % 4], previous = nodes[(i + 3) % 4];
+			nodes[i].GetComponent<Waypoint>().possibleNodes = new[] { next, previous, next, previous };
+		}
+		var prefab = Engine.Asset(() => Walker("AI", Vector3.zero, "Player", true));
 		var camera = Obj("Camera", new Vector3(0, 20, -20));
 		camera.transform.eulerAngles = new Vector3(45, 0, 0);
 		Add<Camera>(camera);

@@ -26,6 +26,9 @@ static class Game
 		GoogleAnalyticsForApps.Hits.Clear();
 		BleedBehavior.BloodAmount = 0f;
 		Engine.LoadLevel(level ?? 0);
+		// The first frame's Start may seed Random from the clock (CrowdMENS); tests seed it again.
+		Engine.Step();
+		UnityEngine.Random.seed = 1;
 	}
 
 	public static void Do(params string[] commands)

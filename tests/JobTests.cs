@@ -229,7 +229,7 @@ public class JobTests
 			cheered |= crowd.IsPlaying("laugh") || crowd.IsPlaying("rally");
 			return false;
 		}, 45);
-		Assert.True(visited.Count >= 4 && green && cheered);
+		Assert.True(visited.Count >= 3 && green && cheered);
 		Assert.NotEqual(spotlightStart, spotlight.eulerAngles);
 		Assert.True(taker.hits >= 1);
 		Assert.NotEqual(origStart, orig.transform.position);

@@ -9,9 +9,12 @@ using Xunit;
 /// <summary>The rules, branches and error paths the jobs rest on.</summary>
 public class RuleTests
 {
+	static List<string> servers = new List<string>();
+
 	static string Server(string csv)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "info-" + Guid.NewGuid().ToString("N"));
+		servers.Add(dir);
 		Directory.CreateDirectory(Path.Combine(dir, "android"));
 		File.WriteAllText(Path.Combine(dir, "android", "series.csv"), csv);
 		return dir;
@@ -34,6 +37,7 @@ public class RuleTests
 		Assert.IsType<IndexOutOfRangeException>(Engine.Errors.Single());
 		Assert.Empty(Entries());
 		Assert.Single(Game.Get<InfoManager>().infos);
+		foreach (var dir in servers) Directory.Delete(dir, true);
 	}
 
 	[Fact]
@@ -167,11 +171,14 @@ public class RuleTests
 	[Fact]
 	public void WaypointsLinkByRaycastAndWalkersNeverBacktrack()
 	{
+		Game.Start();
+		var town = GameObject.Find("Nodes(Clone)").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
+		Assert.Equal(new[] { town[3], null, town[1], null }, town[0].GetComponent<Waypoint>().possibleNodes);
+		Assert.False(town[0].GetComponent<Renderer>().enabled);
+
 		Game.Start("WaypointDemo");
 		var nodes = GameObject.FindGameObjectsWithTag("Node");
 		var first = nodes[0].GetComponent<Waypoint>();
-		Assert.Equal(new[] { nodes[3], null, nodes[1], null }, first.possibleNodes);
-		Assert.False(nodes[0].GetComponent<Renderer>().enabled);
 
 		// With its only way out behind it, a walker finds no node.
 		var walker = ((GameObject)UnityEngine.Object.Instantiate(Game.Get<CameraGUI>().AI)).GetComponent<AI>();
