@@ -80,7 +80,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -99,7 +98,7 @@ namespace UnityEngine
 				float t = c.enabled ? c.Hit(origin, dir) : -1;
 				if (t < 0 || t > best) continue;
 				best = t;
-				hit = new RaycastHit { point = origin + dir * t, distance = t, collider = c };
+				hit = new RaycastHit { point = origin + dir * t, collider = c };
 			}
 			return hit.collider != null;
 		}
@@ -215,7 +214,7 @@ namespace UnityEngine
 	/// <summary>A perspective camera looking along its forward axis.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
+		const float fieldOfView = 60f;
 		public RenderTexture targetTexture;
 		float width { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		float height { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
@@ -240,7 +239,7 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public Vector3 destination;
+		Vector3 destination;
 		bool hasPath;
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
 		internal override void Tick()
