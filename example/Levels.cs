@@ -55,6 +55,7 @@ public static class Levels
 		var node = Obj("Node", position, parent, "Node");
 		Add<Renderer>(node);
 		Add<BoxCollider>(node);
+		Add<Rigidbody>(node);
 		Add<Waypoint>(node, w => { w.possibleNodes = new GameObject[4]; w.actionNode = action; w.trafficNode = trafficLight != null; w.trafficLight = trafficLight; });
 		return node;
 	}

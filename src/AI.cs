@@ -116,6 +116,9 @@ public class AI : MonoBehaviour
 		
 		if( curNode == null )
 		{
+			// No node was found: stay on the one just reached (now preNode) and pick again next
+			// frame, when the node before it counts as a way on.
+			curNode = preNode;
 		}
 	}
 	

@@ -78,10 +78,8 @@ public class AI_orig : MonoBehaviour
 		
 		if( rigidbody != null )
 		{
-			// t is damping alone; Slerp clamps t to 1, so any damping of 1 or more turns straight
-			// to the target.
 			rigidbody.rotation = Quaternion.Slerp(transform.rotation, 
-				                                      lookAtRotation, damping);
+				                                      lookAtRotation, Time.deltaTime * damping);
 		}
 		else
 		{
@@ -129,6 +127,9 @@ public class AI_orig : MonoBehaviour
 		
 		if( curNode == null )
 		{
+			// No node was found: stay on the one just reached (now preNode) and pick again next
+			// frame, when the node before it counts as a way on.
+			curNode = preNode;
 		}
 	}
 	

@@ -39,12 +39,17 @@ public class CrowdMENS : MonoBehaviour {
     }
 
     private float rallyAnimEndTime;
+    private static bool seeded;
 
 	// Use this for initialization
 	void Start () {
-        // The seed uses only milliseconds (0 to 999) and sets Unity's global Random, which affects
-        // every other caller.
-        Random.seed = System.DateTime.Now.Millisecond;
+        // The first member to start seeds Unity's global Random from the clock's milliseconds (0 to
+        // 999), which affects every other caller; the rest draw on from that seed.
+        if (!seeded)
+        {
+            seeded = true;
+            Random.seed = System.DateTime.Now.Millisecond;
+        }
         // Only the first 28% of the rally clip plays before the crowd returns to idle.
         rallyAnimEndTime = animation[ANIM_RALLY].length * 0.28f; //歓声のアニメ終了時間
         // The setter must not run before Start. Here mode enters Idle and the idle clip plays

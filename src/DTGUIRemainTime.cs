@@ -7,7 +7,7 @@ public class DTGUIRemainTime {
 	private GUIContent _content;
 	private GUIStyle _style;
 	
-	private int _prevMinute;
+	private int _prevMinute = -1;
 	private int _prevSecond;
 	
 	public DTGUIRemainTime( bool isOVR ) {

@@ -142,8 +142,12 @@ public class InfoManager : SingletonMonoBehaviour<InfoManager>
           continue;
         }
 
-        // Each row needs at least six columns, and a shorter row throws IndexOutOfRange and stops
-        // the parse.
+        // A row with fewer than six columns, such as a blank line, is skipped.
+        if (values.Length < 6)
+        {
+          continue;
+        }
+
         InfoModel info = new InfoModel(values[0], //name
               values[1], //imageURL
               values[2], //iosURLScheme

@@ -156,7 +156,7 @@ public class PlayerBehaviourBase : MonoBehaviour {
 			_explainManager.SetActiveDinosaurAll(false);
 
 			var characterController2 = GetComponent<CharacterController>();
-			if (characterController2 != null) {
+			if (characterController2 != null && !_isAutoPlayerMode) {
 				characterController2.enabled = true;
 			}
 

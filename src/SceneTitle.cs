@@ -494,23 +494,23 @@ public class SceneTitle : SceneBase {
         }
     }
 
-    private void drawMainItems()
+    private void drawMainItems(float alpha = 1.0f)
     {
         if (_headTracker.cameraMode == MELVIZAHeadTracker.CameraMode.eSIMPLE)
         {
             //シングルカメラ仕様
             Matrix4x4 prev = GUI.matrix;
             GUI.matrix = Matrix4x4.TRS(new Vector3(-Screen.width * 0.5f * 1.5f, -Screen.height * 0.5f * 1.5f, 1f), Quaternion.identity, Vector3.one * SINGLE_CAMERA_SCALE);
-            drawTexture(IMAGE_TYPE.IMAGE_TITLE, new Vector2(0, _titlePosY), CENTER_TYPE.CENTER_CENTER, 1.0f);
+            drawTexture(IMAGE_TYPE.IMAGE_TITLE, new Vector2(0, _titlePosY), CENTER_TYPE.CENTER_CENTER, alpha);
             GUI.matrix = prev;
 
             GL.InvalidateState(); //GLにyが反転してる状態をキャンセルしてもらう、ため直しの意味合い
-            drawTexture(IMAGE_TYPE.IMAGE_COPYLIGHT, new Vector2(0, Screen.height - titleImages[(int)IMAGE_TYPE.IMAGE_COPYLIGHT].height * scaleListOVR[(int)IMAGE_TYPE.IMAGE_COPYLIGHT] * _commonScale * 3.0f), CENTER_TYPE.CENTER_HORIZONTAL, 1.0f);
+            drawTexture(IMAGE_TYPE.IMAGE_COPYLIGHT, new Vector2(0, Screen.height - titleImages[(int)IMAGE_TYPE.IMAGE_COPYLIGHT].height * scaleListOVR[(int)IMAGE_TYPE.IMAGE_COPYLIGHT] * _commonScale * 3.0f), CENTER_TYPE.CENTER_HORIZONTAL, alpha);
         }
         else
         {
-            drawTexture(IMAGE_TYPE.IMAGE_TITLE, new Vector2(0, _titlePosY), CENTER_TYPE.CENTER_CENTER, 1.0f);
-            drawTexture(IMAGE_TYPE.IMAGE_COPYLIGHT, new Vector2(0, _copyrightPosY), CENTER_TYPE.CENTER_CENTER, 1.0f);
+            drawTexture(IMAGE_TYPE.IMAGE_TITLE, new Vector2(0, _titlePosY), CENTER_TYPE.CENTER_CENTER, alpha);
+            drawTexture(IMAGE_TYPE.IMAGE_COPYLIGHT, new Vector2(0, _copyrightPosY), CENTER_TYPE.CENTER_CENTER, alpha);
         }
     }
 
@@ -518,7 +518,7 @@ public class SceneTitle : SceneBase {
     {
 		drawBG(MainBgFadeMinimum);
 
-		drawMainItems();
+		drawMainItems(fadeAlpha);
 
         fadeAlpha = Mathf.Clamp01(fadeAlpha + (addTime / MainItemsFadeInTime));
 

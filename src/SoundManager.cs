@@ -182,9 +182,9 @@ public class SoundManager : MonoBehaviour
         //複数SoundManager対策
         GameObject[] objs = GameObject.FindGameObjectsWithTag(TAG_NAME);
 
-        // When more than one object carries the tag, this one is destroyed at the end of the
-        // frame, but the rest of Awake still runs on it.
-        if (objs.Length > 1)
+        // When more than one object carries the tag, each one but Instance is destroyed at the end
+        // of the frame, but the rest of Awake still runs on it.
+        if (objs.Length > 1 && Instance != this)
         {
             Destroy(this.gameObject);
         }

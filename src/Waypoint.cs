@@ -116,7 +116,7 @@ public class Waypoint : MonoBehaviour
 			}
 		}
 		
-		if( noCollisions == false )
+		if( noCollisions )
 			rigidbody.detectCollisions = false;
 	}
 }

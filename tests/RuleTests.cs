@@ -23,7 +23,7 @@ public class RuleTests
 	static List<Transform> Entries() { return Game.Get<InfoManager>().scrollViewContent.Cast<Transform>().ToList(); }
 
 	[Fact]
-	public void InfoCsvSkipsItsOwnRowShowsTheScrollBarOnlyPastTwoAndStopsAtAShortRow()
+	public void InfoCsvSkipsItsOwnRowAndShortRowsAndShowsTheScrollBarOnlyPastTwo()
 	{
 		Game.Start("InfoScene", false, true, Server("DINOTOWN,a.png,,,com.self,SELF\nONE,one.png,one://,id1,com.one,ONE\nSOON,soon.png,,,,SOON\n"));
 		Game.Do("wait 0.2");
@@ -32,11 +32,10 @@ public class RuleTests
 		Assert.All(entries, e => Assert.Equal("banner_failure", e.GetComponent<Image>().sprite.name));
 		Assert.Null(GameObject.Find("ScrollBar"));
 
-		Game.Start("InfoScene", false, true, Server("ONE,one.png,one://,id1,com.one,ONE\nSHORT,short.png\n"));
+		Game.Start("InfoScene", false, true, Server("ONE,one.png,one://,id1,com.one,ONE\n\nSHORT,short.png\nTWO,two.png,two://,id2,com.two,TWO\n"));
 		Game.Do("wait 0.2");
-		Assert.IsType<IndexOutOfRangeException>(Engine.Errors.Single());
-		Assert.Empty(Entries());
-		Assert.Single(Game.Get<InfoManager>().infos);
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(2, Entries().Count);
 		foreach (var dir in servers) Directory.Delete(dir, true);
 	}
 
@@ -175,18 +174,30 @@ public class RuleTests
 		var town = GameObject.Find("Nodes(Clone)").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
 		Assert.Equal(new[] { town[3], null, town[1], null }, town[0].GetComponent<Waypoint>().possibleNodes);
 		Assert.False(town[0].GetComponent<Renderer>().enabled);
+		Assert.False(town[0].GetComponent<Rigidbody>().detectCollisions);
+
+		// With its only way out behind it, a walker turns back.
+		var orig = GameObject.Find("WalkerOrig").GetComponent<AI_orig>();
+		town[0].GetComponent<Waypoint>().possibleNodes = new[] { town[1], null, null, null };
+		orig.dontBackTrack = true;
+		orig.transform.position = town[0].transform.position;
+		orig.curNode = town[0];
+		orig.preNode = town[1];
+		Game.Do("wait 0.1");
+		Assert.Same(town[1], orig.curNode);
 
 		Game.Start("WaypointDemo");
 		var nodes = GameObject.FindGameObjectsWithTag("Node");
 		var first = nodes[0].GetComponent<Waypoint>();
 
-		// With its only way out behind it, a walker finds no node.
 		var walker = ((GameObject)UnityEngine.Object.Instantiate(Game.Get<CameraGUI>().AI)).GetComponent<AI>();
 		var links = first.possibleNodes;
 		first.possibleNodes = new[] { nodes[1], null, null, null };
-		walker.curNode = nodes[0];
+		walker.transform.position = nodes[0].transform.position;
 		walker.preNode = nodes[1];
-		Assert.Null(walker.FindNewNode());
+		Game.Do("wait 0.1");
+		Assert.Same(nodes[1], walker.curNode);
+		Assert.Empty(Engine.Errors);
 		first.possibleNodes = links;
 		UnityEngine.Object.Destroy(walker.gameObject);
 
@@ -234,6 +245,12 @@ public class RuleTests
 		Assert.True(sound.isPlayingBGM());
 		sound.StopBGM();
 		Assert.False(sound.isPlayingBGM());
+
+		// Of two sound managers in one level, the instance stays.
+		Engine.AddLevel(9, "TwoSoundManagers", () => { for (int i = 0; i < 2; i++) new GameObject("SoundManager") { tag = "SoundManager" }.AddComponent<SoundManager>(); });
+		Engine.LoadLevel("TwoSoundManagers");
+		Engine.Step();
+		Assert.True(UnityEngine.Object.FindObjectsOfType<SoundManager>().Single() == SoundManager.Instance);
 	}
 
 	[Fact]
