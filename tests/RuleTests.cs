@@ -168,7 +168,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void WaypointsLinkByRaycastAndWalkersNeverBacktrack()
+	public void WaypointsLinkByRaycastAndWalkersBacktrackOnlyAtADeadEnd()
 	{
 		Game.Start();
 		var town = GameObject.Find("Nodes(Clone)").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
