@@ -69,17 +69,16 @@ public class SceneManager : MonoBehaviour
 	void Start()
 	{
 		_guiFadeInOut = new DTGUIFadeInOut(blackTexture);
-		var manager = Utility.GetGUIManager();
-		_guiManager = manager;
+		_guiManager = Utility.GetGUIManager();
 		_guiManager.isBlack = true;
-		manager.AddRenderData(GUIManager.RenderPriority.EventFadeInOut, _guiFadeInOut.Draw);
+		_guiManager.AddRenderData(GUIManager.RenderPriority.EventFadeInOut, _guiFadeInOut.Draw);
 		
 		_scenes = new Dictionary<SceneType, SceneBase>
 		{
-			{ SceneType.Launch, (SceneBase)transform.FindChild("SceneLaunch").GetComponent<SceneLaunch>() },
-			{ SceneType.Title, (SceneBase)transform.FindChild("SceneTitle").GetComponent<SceneTitle>() },
-			{ SceneType.Event1, (SceneBase)transform.FindChild("SceneEvent1").GetComponent<SceneEvent1>() },
-			{ SceneType.Event2, (SceneBase)transform.FindChild("SceneEvent2").GetComponent<SceneEvent2>() }
+			{ SceneType.Launch, transform.FindChild("SceneLaunch").GetComponent<SceneLaunch>() },
+			{ SceneType.Title, transform.FindChild("SceneTitle").GetComponent<SceneTitle>() },
+			{ SceneType.Event1, transform.FindChild("SceneEvent1").GetComponent<SceneEvent1>() },
+			{ SceneType.Event2, transform.FindChild("SceneEvent2").GetComponent<SceneEvent2>() }
 		};
 		// All scenes start inactive. Only the one selected through ChangeScene is activated after
 		// the wait.
@@ -149,7 +148,7 @@ public class SceneManager : MonoBehaviour
 
 	public void StartFadeIn(DTGUIFadeInOut.OnFadeInCompletion completion)
 	{
-		DTGUIFadeInOut.OnFadeInCompletion fincompletion =
+		_guiFadeInOut.fadeInCompletion =
 			() =>
 			{
 				if (completion != null)
@@ -160,7 +159,6 @@ public class SceneManager : MonoBehaviour
 				// completion handler still gets the black delay.
 				_activeWaitTimer = MaxActiveWaitTime;
 			};
-		_guiFadeInOut.fadeInCompletion = fincompletion;
 		_guiFadeInOut.isFadeIn = true;
 	}
 
