@@ -84,8 +84,8 @@ public class DialogManager : MonoBehaviour
     pendingTags.Add(tag);
 
     // Null actions are not stored, so a missing key in the lookup means there is no callback.
-    if (submit != null) { submitCallbacks.Add(tag.ToString(), submit); }
-    if (cancel != null) { cancelCallbacks.Add(tag.ToString(), cancel); }
+    if (submit != null) { submitCallbacks.Add(tag, submit); }
+    if (cancel != null) { cancelCallbacks.Add(tag, cancel); }
 
     return true;
   }

@@ -132,10 +132,9 @@ public class GUIManager : MonoBehaviour {
 					// as 3D object. Instead we simply use "OnGUI" as 2D "ScreenSpace" rendering.
 					if (GUIRenderTexture != null && GUIRenderObject.activeSelf) {
 						RenderTexture.active = GUIRenderTexture;
-						var opacity = 1.0f;
 						// Clears to transparent unless isBlack, which makes the whole texture
 						// opaque black.
-						opacity = isBlack ? 1.0f : 0.0f;
+						var opacity = isBlack ? 1.0f : 0.0f;
 						GL.Clear(false, true, new Color(0.0f, 0.0f, 0.0f, opacity));
 					}
 					// "RenderGUI()" legacy GUI rendering

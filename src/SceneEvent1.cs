@@ -130,7 +130,7 @@ public class SceneEvent1 : SceneBase
 		{
 			if (eventType == MyEventType.MyEventTypePlaying)
 			{
-				ChaseDinosaur cd = (ChaseDinosaur)tyrannosaurus.GetComponent(typeof(ChaseDinosaur));
+				ChaseDinosaur cd = tyrannosaurus.GetComponent<ChaseDinosaur>();
 				if (cd != null)
 				{
 					// Player input is blocked while the tyrannosaur moves the player, bites, or
@@ -213,7 +213,7 @@ public class SceneEvent1 : SceneBase
 		SoundManager.Instance.seekObject.transform.parent = null;
 		SoundManager.Instance.seekObject.transform.position = event2Position;
 		SoundManager.Instance.seekObject.transform.eulerAngles = event2Rotation;
-		var cd = (ChaseDinosaur)tyrannosaurus.GetComponent(typeof(ChaseDinosaur));
+		var cd = tyrannosaurus.GetComponent<ChaseDinosaur>();
 		// Re-enable and reset the chaser so a later run of Event1 starts fresh.
 		cd.ScriptActive(true);
 		cd.Reset();

@@ -41,7 +41,7 @@ public class SceneEvent2 : SceneBase
 			if (eventType == MyEventType.MyEventTypePlaying)
 			{
 				GameObject go = pteranodon.transform.FindChild("Pteranodon").gameObject;
-				Pteranodon pter = (Pteranodon)go.GetComponent(typeof(Pteranodon));
+				Pteranodon pter = go.GetComponent<Pteranodon>();
 				if (pter != null)
 				{
 					bool isEnabled = pter.mode == Pteranodon.Mode.Fly;

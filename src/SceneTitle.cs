@@ -255,7 +255,7 @@ public class SceneTitle : SceneBase {
                     // Cleared before the countdown starts so that a touch from earlier does not
                     // count.
                     screenTouched = false;
-                    _countDown.StartCountDown(new HUDCountDown.OnCountDownCompletion(OnCountDownCompletion));
+                    _countDown.StartCountDown(OnCountDownCompletion);
                     break;
                 }
             case TITLE_STATE.STATE_FADE_IN_MAINITEMS:
@@ -406,22 +406,22 @@ public class SceneTitle : SceneBase {
 
 		// Combined scale, for example 0.5 per image × 1.5 common × 1 = 0.75.
 		float scaleratio = scaleListOVR[(int)imgType] * _commonScale * scale;
-        float width = (float)tex.width * scaleratio;
-        float height = (float)tex.height * scaleratio;
+        float width = tex.width * scaleratio;
+        float height = tex.height * scaleratio;
         float posX = pos.x;
         float posY = pos.y;
         if ((ctype == CENTER_TYPE.CENTER_CENTER) ||
             (ctype == CENTER_TYPE.CENTER_HORIZONTAL))
         {
             // Centred horizontally; pos.x is then an offset from the centre position.
-            posX = pos.x + ((float)Screen.width - width) / 2;
+            posX = pos.x + (Screen.width - width) / 2;
         }
         if ((ctype == CENTER_TYPE.CENTER_CENTER) ||
             (ctype == CENTER_TYPE.CENTER_VERTICAL))
         {
-            posY = pos.y + ((float)Screen.height - height) / 2;
+            posY = pos.y + (Screen.height - height) / 2;
         }
-        GUI.DrawTexture(new Rect((float)posX, (float)posY, width, height), tex);
+        GUI.DrawTexture(new Rect(posX, posY, width, height), tex);
         GUI.color = oldcolor;
     }
 

@@ -28,7 +28,7 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
       if (instance == null)
       {
         Type type = typeof(T);
-        foreach (var tag in SingletonMonoBehaviour<T>.findTags)
+        foreach (var tag in findTags)
         {
           var targets = GameObject.FindGameObjectsWithTag(tag);
           for (int i = 0; i < targets.Length; i++)
@@ -66,7 +66,7 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
     }
 
     // Any other copy is destroyed. The static instance is kept as long as it still matches.
-    if (SingletonMonoBehaviour<T>.Instance == this)
+    if (Instance == this)
     {
       return true;
     }
