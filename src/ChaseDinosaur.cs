@@ -228,19 +228,19 @@ public class ChaseDinosaur : AI {
                 fpsInputController.enabled = active;
             }
 
-            CharacterMotor charaterMotor = chasedPlayer.GetComponent<CharacterMotor>();
-            if (charaterMotor != null)
+            CharacterMotor characterMotor = chasedPlayer.GetComponent<CharacterMotor>();
+            if (characterMotor != null)
             {
-                charaterMotor.enabled = active;
+                characterMotor.enabled = active;
             }
 
             // In auto-player mode the CharacterController stays enabled.
             if (!_autoPlayerMode)
             {
-                CharacterController charactorController = chasedPlayer.GetComponent<CharacterController>();
-                if (charactorController != null)
+                CharacterController characterController = chasedPlayer.GetComponent<CharacterController>();
+                if (characterController != null)
                 {
-                    charactorController.enabled = active;
+                    characterController.enabled = active;
                 }
             }
         }

@@ -193,14 +193,14 @@ public class InfoManager : SingletonMonoBehaviour<InfoManager>
     // infos.
     foreach (InfoModel info in _infos)
     {
-      GameObject state = Instantiate(scrollViewEntryPrefab) as GameObject;
+      GameObject entry = Instantiate(scrollViewEntryPrefab) as GameObject;
       // Each new entry is parented to the layout group, which then places it in order.
-      state.transform.parent = scrollViewContent.transform;
+      entry.transform.parent = scrollViewContent.transform;
 
-      AppButton iButton = state.GetComponent<AppButton>();
-      iButton.Init(info);
+      AppButton appButton = entry.GetComponent<AppButton>();
+      appButton.Init(info);
 
-      LayoutElement element = iButton.GetComponent<LayoutElement>();
+      LayoutElement element = appButton.GetComponent<LayoutElement>();
       element.preferredWidth = totalWidth;
       count++;
     }

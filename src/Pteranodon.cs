@@ -193,9 +193,9 @@ public class Pteranodon : MonoBehaviour
 			
 		case Mode.PlayerAfterJump:
 			{
-				float tmpr = Mathf.LerpAngle(player.transform.localEulerAngles.y, PLAYER_ROTATE_TARGET_Y, updateTime);
+				float yaw = Mathf.LerpAngle(player.transform.localEulerAngles.y, PLAYER_ROTATE_TARGET_Y, updateTime);
 				Vector3 angles = player.transform.localEulerAngles;
-				angles.y = tmpr;
+				angles.y = yaw;
 				player.transform.localEulerAngles = angles;
 				
 				if (updateTime >= 1f)
@@ -371,17 +371,17 @@ public class Pteranodon : MonoBehaviour
 			}
 		}
 		
-		Vector3 lerpt = tweenObject.transform.position - prevTargetPosition;
+		Vector3 step = tweenObject.transform.position - prevTargetPosition;
 		// The tween moves a separate proxy object. This body follows by the proxy's frame delta,
 		// so its own start pose stays independent.
-		transform.position += lerpt;
+		transform.position += step;
 		prevTargetPosition = tweenObject.transform.position;
 		
 		// Skipping steps shorter than 0.1 units avoids LookRotation on a near-zero vector and
 		// jitter while hovering.
-		if (lerpt.sqrMagnitude > 0.01f)
+		if (step.sqrMagnitude > 0.01f)
 		{
-			Quaternion rotation = Quaternion.LookRotation(lerpt);
+			Quaternion rotation = Quaternion.LookRotation(step);
 			tweenObject.transform.rotation = Quaternion.Slerp(tweenObject.transform.rotation, rotation, Time.deltaTime * 5f);
 			transform.rotation = tweenObject.transform.rotation;
 		}

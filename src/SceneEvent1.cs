@@ -28,16 +28,16 @@ public class SceneEvent1 : SceneBase
 	public GameObject spinosaurus = null;
 	public GameObject ankylosaurus = null;
 	
-	private bool _playerMeetsDinasour = false;
+	private bool _playerMeetsDinosaur = false;
 	public bool playerMeetsDinosaur
 	{
 		get
 		{
-			return _playerMeetsDinasour;
+			return _playerMeetsDinosaur;
 		}
 		set
 		{
-			_playerMeetsDinasour = value;
+			_playerMeetsDinosaur = value;
 		}
 	}
 	
@@ -158,7 +158,7 @@ public class SceneEvent1 : SceneBase
 		SoundManager.Instance.StopSE();
 		eventType = MyEventType.MyEventTypeStartWait;
 		passTime = 0f;
-		_playerMeetsDinasour = false;
+		_playerMeetsDinosaur = false;
 		playerMeetsDinosaur = false;
 	}
 	
