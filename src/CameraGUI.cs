@@ -50,23 +50,22 @@ public class CameraGUI : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		// Seven halvings by integer division make Screen.width / 128; at 1280 wide the left edge
-		// is 10.
-		if(GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 5, 125, 20), "Next Scene"))
+		// At 1280 wide the left edge is 10.
+		if(GUI.Button(new Rect(Screen.width / 128, 5, 125, 20), "Next Scene"))
 		{
 			Application.LoadLevel(nextScene);
 		}
 		if(stats)
 		{
-			if(GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 35, 200, 20), "# if nodes = " + x + string.Empty))
+			if(GUI.Button(new Rect(Screen.width / 128, 35, 200, 20), "# if nodes = " + x))
 			{
 			}
 		
-			if(GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 65, 200, 20), "# if AI = " + y + string.Empty))
+			if(GUI.Button(new Rect(Screen.width / 128, 65, 200, 20), "# if AI = " + y))
 			{
 			}
 			
-			if(GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 95, 200, 20), "Left click to spawn more AI"))
+			if(GUI.Button(new Rect(Screen.width / 128, 95, 200, 20), "Left click to spawn more AI"))
 			{
 			}			
 		}

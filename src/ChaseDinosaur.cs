@@ -68,13 +68,13 @@ public class ChaseDinosaur : AI {
             {
                 case Mode.Wander:
                     // _sceneManager is assigned in Start, so setting mode before Start throws.
-                    if (_sceneManager.isSceneEvent1) { SoundManager.Instance.PlayBGM(0); }
+                    if (_sceneManager.isSceneEvent1) { SoundManager.Instance.PlayBGM((int)BGM.BGM_STAGE); }
                     dSound.stopFlag = false;
                     animation.Play("walk");
                     break;
                 case Mode.Facing:
                     SoundManager.Instance.PlaySE(2);
-                    SoundManager.Instance.PlayBGM(0);
+                    SoundManager.Instance.PlayBGM((int)BGM.BGM_STAGE);
                     dSound.stopFlag = true;
                     animation.Play("idle");
                     if (_sceneManager.isSceneEvent1)
@@ -142,7 +142,7 @@ public class ChaseDinosaur : AI {
                     break;
                 case Mode.Idle:
                     SoundManager.Instance.PlaySE(2);
-                    SoundManager.Instance.PlayBGM(0);
+                    SoundManager.Instance.PlayBGM((int)BGM.BGM_STAGE);
                     dSound.stopFlag = true;
                     animation.Play("idle");
                     break;

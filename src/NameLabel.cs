@@ -100,7 +100,7 @@ public class NameLabel : MonoBehaviour {
 		}
 
 		// The draw priority is offset by id, so labels with different ids draw in a fixed order.
-		_guiManager.AddRenderData((GUIManager.RenderPriority)(100 + id), drawOnGUI);
+		_guiManager.AddRenderData((GUIManager.RenderPriority)((int)GUIManager.RenderPriority.EventNameLabel + id), drawOnGUI);
     }
 
 
