@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of DESIGN.md, through the example's levels.</summary>
-public class JobTests
+/// <summary>One test a feature of the game, through the example's levels.</summary>
+public class FeatureTests
 {
 	static List<T> Changes<T>(List<T> list, T value)
 	{
