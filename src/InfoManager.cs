@@ -242,8 +242,8 @@ public class InfoManager : SingletonMonoBehaviour<InfoManager>
   public void OnBackClicked()
   {
     // The added FadeOut destroys itself once the load callback has run.
-    FadeOut cmp = gameObject.AddComponent<FadeOut>();
+    FadeOut fadeOut = gameObject.AddComponent<FadeOut>();
     // A fade of 0.15 seconds starting at once, followed by loading scene 0.
-    cmp.StartFadeout(0.0f, 0.15f, delegate() { Application.LoadLevel(0); });
+    fadeOut.StartFadeout(0.0f, 0.15f, delegate() { Application.LoadLevel(0); });
   }
 }
